@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Zentalor.Parse;
+using SimpleJSON;
+
+/// <summary>
+/// Adds no members, so it only has the behaviour inherited from BaseScreen.
+/// </summary>
+public class HighscoresScreen : BaseScreen
+{
+}
