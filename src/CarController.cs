@@ -457,6 +457,15 @@ public class CarController : MonoBehaviour
 
     private void SetMeshDeform(int partIndex, int damageLevelIndex)
     {
+        // carPartsState holds 0 for an intact part and damageLevelIndex + 1 once smashed. A part
+        // that is already as damaged or more keeps its mesh.
+        if (carPartsState[partIndex] >= damageLevelIndex + 1)
+        {
+            return;
+        }
+
+        CarPartGameObjects[partIndex].GetComponent<MeshFilter>().mesh = SmashedCarParts[damageLevelIndex, partIndex].mesh;
+        carPartsState[partIndex] = (byte)(damageLevelIndex + 1);
     }
 
     public void OnLapCompleted()

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Zentalor;
 
 public class CareerScreen : BaseScreen {
 	public static CareerScreen instance;
@@ -212,8 +211,7 @@ public class CareerScreen : BaseScreen {
 		string[] s = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfAllowedCars, delegate(CarID value) { return value.ToString();});
 		CarSetupScreen.instance.SetAllowedCars (new List<string>(s));
 
-		string[] ss = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfAllowedCars, delegate(CarID value) { return value.ToString();});
-		// The opponent list is filled from the same allowed-cars list.
+		string[] ss = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfOtherCars, delegate(CarID value) { return value.ToString();});
 		CarsDataModel.instance.GameConfigData.otherCarsIDs = ss;
 		CarsDataModel.instance.GameConfigData.isCareerMode = true;
 		CarsDataModel.instance.GameConfigData.careerID = currentCareerUnit.ID;

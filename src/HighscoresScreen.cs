@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Zentalor.Parse;
 using SimpleJSON;
 
 /// <summary>

@@ -34,7 +34,7 @@ public class LocalStore : MonoBehaviour {
 		}
 
 		// Runs for every instance, while the block above runs only once.
-		isAdsDisabled=StoreInventory.GetItemBalance (GameStoreAssets.NO_ADS_LTVG.ItemId)>0;
+		UpdateBalances();
 	}
 	public void UpdateBalances(){
 		currencyBalance=StoreInventory.GetItemBalance(GameStoreAssets.DOLLAR_CURRENCY_ITEM_ID);

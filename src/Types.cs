@@ -44,3 +44,9 @@ public enum CameraType{
 	Normal,FarTop,OnHood,InverseLookToHood,Count
 }
 public enum DriveType{FrontDrive, BackDrive, AllWheelDrive}
+public enum GameState
+{
+	Race,
+	Pause,
+	Finished
+}

@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Soomla.Store;
+
+/// <summary>
+/// Picks the player's car among the cars the race allows, sells the cars the player does not own,
+/// and starts the race with an owned one.
+/// </summary>
+public class CarSetupScreen : BaseScreen {
+	public static CarSetupScreen instance;
+
+	public Text CarName;
+	public Text Balance;
+	public Text Price;
+	public GameObject BuyButton;
+
+	private List<string> allowedCars = new List<string>();
+	private int currentCarIndex;
+
+	public override void Awake()
+	{
+		instance = this;
+	}
+
+	// Use this for initialization
+	void Start () {
+		Hide ();
+	}
+
+	protected override void OnShow ()
+	{
+		ShowCurrentCar();
+	}
+
+	/// <summary>
+	/// Sets the cars to step through, starting at the first.
+	/// </summary>
+	public void SetAllowedCars(List<string> carIDs)
+	{
+		allowedCars = carIDs;
+		currentCarIndex = 0;
+	}
+
+	public void MoveToNextCar(bool sign)
+	{
+		// Index is clamped to the allowed cars, so stepping past either end stays on the edge car.
+		currentCarIndex +=(sign ? 1 : (-1));
+		if (currentCarIndex>allowedCars.Count-1)
+			currentCarIndex = allowedCars.Count-1;
+		if (currentCarIndex<0)
+			currentCarIndex = 0;
+		ShowCurrentCar();
+	}
+
+	void ShowCurrentCar()
+	{
+		if (allowedCars.Count > 0)
+			CarName.text = CarsDataModel.instance.CarModelsInfoDic[allowedCars[currentCarIndex]].carName;
+		UpdateStoreRelatedUI();
+	}
+
+	/// <summary>
+	/// A car whose store balance is above zero is owned. For one that is not, shows its price and
+	/// a buy button that is active only when the player can afford it.
+	/// </summary>
+	public void UpdateStoreRelatedUI()
+	{
+		Balance.text = LocalStore.instance.currencyBalance+"$";
+		if (allowedCars.Count == 0)
+			return;
+		string carID = allowedCars[currentCarIndex];
+		bool isOwned = StoreInventory.GetItemBalance(carID) > 0;
+		Price.gameObject.SetActive(!isOwned);
+		if (isOwned) {
+			BuyButton.SetActive(false);
+		} else {
+			Price.text = GameStoreAssets.GoodPrices[carID]+"$";
+			BuyButton.SetActive(LocalStore.instance.CanBuyThisGood(carID));
+		}
+	}
+
+	/// <summary>
+	/// Buys the shown car when the player does not own it and can afford it; the store's balance
+	/// events then refresh this screen.
+	/// </summary>
+	public void OnBuyButtonClick()
+	{
+		if (allowedCars.Count == 0)
+			return;
+		string carID = allowedCars[currentCarIndex];
+		if (StoreInventory.GetItemBalance(carID) > 0 || !LocalStore.instance.CanBuyThisGood(carID))
+			return;
+		StoreInventory.BuyItem(carID);
+	}
+
+	/// <summary>
+	/// Starts the race with the shown car, when the player owns it.
+	/// </summary>
+	public override void MoveToNextScreen()
+	{
+		if (allowedCars.Count == 0)
+			return;
+		string carID = allowedCars[currentCarIndex];
+		if (StoreInventory.GetItemBalance(carID) <= 0)
+			return;
+		CarsDataModel.instance.GameConfigData.selectedCarID = carID;
+		Application.LoadLevel("GameScene");
+	}
+}
