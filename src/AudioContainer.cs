@@ -25,7 +25,7 @@ public class AudioContainer : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns null when the list has no such entry or the entry has no clip at index.
+    /// Returns null when the list has no such entry.
     /// </summary>
     public AudioClip GetAudioClip(CarSoundFamily soundFamily, SoundID soundID, int index)
     {
@@ -33,10 +33,6 @@ public class AudioContainer : MonoBehaviour
         {
             if (sound.soundFamily == soundFamily && sound.soundID == soundID)
             {
-                if (sound.clips == null || index < 0 || index >= sound.clips.Length)
-                {
-                    return null;
-                }
                 return sound.clips[index];
             }
         }

@@ -55,8 +55,7 @@ public class CarSetupScreen : BaseScreen {
 
 	void ShowCurrentCar()
 	{
-		if (allowedCars.Count > 0)
-			CarName.text = CarsDataModel.instance.CarModelsInfoDic[allowedCars[currentCarIndex]].carName;
+		CarName.text = CarsDataModel.instance.CarModelsInfoDic[allowedCars[currentCarIndex]].carName;
 		UpdateStoreRelatedUI();
 	}
 
@@ -67,6 +66,7 @@ public class CarSetupScreen : BaseScreen {
 	public void UpdateStoreRelatedUI()
 	{
 		Balance.text = LocalStore.instance.currencyBalance+"$";
+		// The store's first grant can reach this screen before its Start hides it, with no cars set.
 		if (allowedCars.Count == 0)
 			return;
 		string carID = allowedCars[currentCarIndex];
@@ -86,8 +86,6 @@ public class CarSetupScreen : BaseScreen {
 	/// </summary>
 	public void OnBuyButtonClick()
 	{
-		if (allowedCars.Count == 0)
-			return;
 		string carID = allowedCars[currentCarIndex];
 		if (StoreInventory.GetItemBalance(carID) > 0 || !LocalStore.instance.CanBuyThisGood(carID))
 			return;
@@ -99,8 +97,6 @@ public class CarSetupScreen : BaseScreen {
 	/// </summary>
 	public override void MoveToNextScreen()
 	{
-		if (allowedCars.Count == 0)
-			return;
 		string carID = allowedCars[currentCarIndex];
 		if (StoreInventory.GetItemBalance(carID) <= 0)
 			return;

@@ -24,9 +24,6 @@ public class CareerDataModel : MonoBehaviour {
 
 	void ReadCompletedRaces()
 	{
-		// An array the inspector never filled is empty in Unity, not null.
-		if (Stages == null)
-			Stages = new StageUnit[0];
 		foreach (StageUnit stage in Stages) {
 			foreach (CareerUnit race in stage.CareerUnitList) {
 				race.isCompleted = PlayerPrefs.GetInt(RaceCompletedKeyPrefix + race.ID, 0) == 1;

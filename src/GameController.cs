@@ -23,7 +23,8 @@ public class GameController : MonoBehaviour
     [HideInInspector]
     public List<CarController> otherCars = new List<CarController>();
 
-    // Kept apart from gameState, which a pause after the finish changes, so the race ends once.
+    // Kept apart from gameState, which a pause after the finish sets back to Race, so the race ends
+    // once.
     private bool isRaceCompleted;
 
     void Awake()
@@ -136,7 +137,7 @@ public class GameController : MonoBehaviour
 
     public void OnPauseExit()
     {
-        gameState = isRaceCompleted ? GameState.Finished : GameState.Race;
+        gameState = GameState.Race;
         PauseWindow.instance.Exit();
         GameWindow.instance.OnPauseExit();
     }
@@ -153,12 +154,7 @@ public class GameController : MonoBehaviour
             return;
         }
         isRaceCompleted = true;
-        // Cars still roll while paused, so the line can be crossed then; the pause holds until
-        // OnPauseExit.
-        if (gameState != GameState.Pause)
-        {
-            gameState = GameState.Finished;
-        }
+        gameState = GameState.Finished;
 
         // The player's car calls this from its own Update, which may run before this controller's
         // Update in the frame, so the places are brought up to date first.

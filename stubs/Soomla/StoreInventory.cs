@@ -50,18 +50,12 @@ namespace Soomla.Store
 	public static class StoreInventory
 	{
 		/// <summary>
-		/// Adds amount to the item's balance (a currency pack adds amount times its currency
-		/// amount to its currency instead; a lifetime good stays between 0 and 1). Throws
+		/// Adds amount to the item's balance (a lifetime good stays between 0 and 1). Throws
 		/// KeyNotFoundException for an ID not in the catalogue.
 		/// </summary>
 		public static void GiveItem(string itemId, int amount)
 		{
-			VirtualItem item = SoomlaStore.GetItem(itemId);
-			VirtualCurrencyPack pack = item as VirtualCurrencyPack;
-			if (pack != null)
-				ChangeBalance(SoomlaStore.GetItem(pack.CurrencyItemId), pack.CurrencyAmount * amount);
-			else
-				ChangeBalance(item, amount);
+			ChangeBalance(SoomlaStore.GetItem(itemId), amount);
 		}
 
 		/// <summary>
@@ -75,7 +69,7 @@ namespace Soomla.Store
 
 		/// <summary>
 		/// Buys one unit of an item priced with PurchaseWithVirtualItem: debits its price from the
-		/// currency, then gives the item (a currency pack gives its currency amount). Throws
+		/// currency, then gives the item. Throws
 		/// KeyNotFoundException for an unknown ID, and InvalidOperationException, changing
 		/// nothing, when the item is paid with real money, is a lifetime good already owned, or
 		/// the currency balance is short of the price.
