@@ -144,6 +144,9 @@ public class RaceTests
         Assert.Equal(balance + 5000, StoreInventory.GetItemBalance(GameStoreAssets.DOLLAR_CURRENCY_ITEM_ID));
         Assert.True(CareerDataModel.instance.Stages[0].CareerUnitList[1].isCompleted);
         Assert.Equal(1, PlayerPrefs.GetInt("CareerRaceCompleted_rookie2"));
+        Program.Click("Menu");
+        Program.Click("Store");
+        Assert.Equal(balance + 5000 + "$", Game.Text("StoreBalance"));
     }
 
     [Fact]
