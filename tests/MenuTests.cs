@@ -12,14 +12,9 @@ public class MenuTests
         Assert.Equal("", Program.Click(name));
     }
 
-    private static void Drag(float x1, float y1, float x2, float y2)
+    private static void Drag(int x1, int y1, int x2, int y2)
     {
-        Host.SetMouse(new Vector3(x1, y1), true);
-        Host.RunFrames(1);
-        Host.SetMouse(new Vector3(x2, y2), true);
-        Host.RunFrames(1);
-        Host.SetMouse(new Vector3(x2, y2), false);
-        Host.RunFrames(1);
+        Assert.Equal("", Program.Run(new[] { "drag", x1 + "", y1 + "", x2 + "", y2 + "" }));
     }
 
     private static List<T> Live<T>() where T : Component
