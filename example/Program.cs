@@ -59,7 +59,8 @@ public static class Program
         return Usage + "\n";
     }
 
-    // The click lands in the next frame, after the Start calls of a scene that has just loaded.
+    // The click lands in the next frame, after the Start calls of a scene that has just loaded. A
+    // click that loads a scene runs one frame more, for that scene's Start calls.
     public static string Click(string name)
     {
         Host.RunFrames(1);
@@ -70,6 +71,10 @@ public static class Program
         }
         button.onClick.Invoke();
         Host.RunFrames(1);
+        if (button == null)
+        {
+            Host.RunFrames(1);
+        }
         return "";
     }
 
@@ -115,9 +120,27 @@ public static class Program
         car.gameObject.SendMessage("OnCollisionEnter", collision);
     }
 
+    // The visible texts, then the buttons that click can press.
     public static string Show()
     {
-        var texts = Host.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<Text>()).Where(text => text != null);
-        return "scene " + Application.loadedLevelName + "\n" + string.Concat(texts.Select(text => "  " + text.name + ": " + text.text + "\n"));
+        var active = Host.Objects.Where(go => go.activeInHierarchy).ToList();
+        var texts = active.Where(Visible).Select(go => go.GetComponent<Text>()).Where(text => text != null);
+        var buttons = active.Where(go => go.GetComponent<Button>() != null).Select(go => " " + go.name);
+        return "scene " + Application.loadedLevelName + "\n" + string.Concat(texts.Select(text => "  " + text.name + ": " + text.text + "\n"))
+            + "buttons:" + string.Concat(buttons) + "\n";
+    }
+
+    // Hidden under a CanvasGroup of alpha 0, on the object or a parent.
+    private static bool Visible(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+        {
+            CanvasGroup group = t.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha == 0)
+            {
+                return false;
+            }
+        }
+        return true;
     }
 }

@@ -1,6 +1,8 @@
 // The host's part of the Unity player: the scenes "MainMenu" and "GameScene" and the prefabs, built
 // in code as a scene file would hold them. Art and sound are blank placeholders.
 using System.Collections.Generic;
+using System.Globalization;
+using Soomla.Store;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -26,9 +28,9 @@ public static class Scenes
         WheelCollider wheel = Make("WheelColliderTemplate").AddComponent<WheelCollider>();
         carPrefabs = new[]
         {
-            Car(CarID.Hermes, "Hermes", 50, 15, 80, DriveType.BackDrive, CarSoundFamily.SportsCar, null, smoke, wheel),
-            Car(CarID.Cadillac, "Cadillac", 70, 13, 90, DriveType.FrontDrive, CarSoundFamily.Classic, null, smoke, wheel),
-            Car(CarID.BTR90, "BTR-90", 120, 11, 120, DriveType.AllWheelDrive, CarSoundFamily.Truck, bullet, smoke, wheel),
+            Car(CarID.Hermes, "Hermes", 50, 15, 80, 7.5f, 40, DriveType.BackDrive, CarSoundFamily.SportsCar, null, smoke, wheel),
+            Car(CarID.Cadillac, "Cadillac", 70, 13, 90, 6, 60, DriveType.FrontDrive, CarSoundFamily.Classic, bullet, smoke, wheel),
+            Car(CarID.BTR90, "BTR-90", 120, 11, 120, 4.2f, 100, DriveType.AllWheelDrive, CarSoundFamily.Truck, bullet, smoke, wheel),
         };
 
         raceItemPrefab = Make("RaceItem");
@@ -119,7 +121,7 @@ public static class Scenes
         }
     }
 
-    private static GameObject Car(CarID id, string carName, float armor, float maxSpeed, float torque, DriveType drive,
+    private static GameObject Car(CarID id, string carName, float armor, float maxSpeed, float torque, float acceleration, float power, DriveType drive,
         CarSoundFamily family, GameObject bullet, GameObject smoke, WheelCollider wheel)
     {
         GameObject car = Make(id.ToString());
@@ -131,6 +133,8 @@ public static class Scenes
         controller.armor = armor;
         controller.maxSpeed = maxSpeed;
         controller.maxMotorTorque = torque;
+        controller.acceleraton = acceleration;
+        controller.destructionPower = power;
         controller.driveType = drive;
         controller.Avatar = new Sprite();
         controller.wheelColliderPrefab = wheel;
@@ -193,10 +197,21 @@ public static class Scenes
         }
     }
 
-    private static CareerUnit Race(string id, int laps, int reward, int position, CarID[] allowed, params CarID[] others)
+    private static CareerUnit Race(string id, TrackID track, int laps, int reward, int position, CarID[] allowed, params CarID[] others)
     {
-        return new CareerUnit { ID = id, trackID = TrackID.Track5, circlesCount = laps, FirstPlaceReward = reward,
+        return new CareerUnit { ID = id, trackID = track, circlesCount = laps, FirstPlaceReward = reward,
             positionInStartLine = position, ListOfAllowedCars = allowed, ListOfOtherCars = others };
+    }
+
+    // A car property: its value's text, and a line over a background 200 wide.
+    private static CarPropertieWidget Property(string name, Transform parent)
+    {
+        var widget = new CarPropertieWidget { Value = Label(name + "Value", parent) };
+        widget.BackgroungLine = (RectTransform)Make(name + "Background", parent, true).transform;
+        widget.BackgroungLine.sizeDelta = new Vector2(200, 10);
+        widget.CurrentProgressLine = (RectTransform)Make(name + "Line", widget.BackgroungLine, true).transform;
+        widget.CurrentProgressLine.sizeDelta = new Vector2(200, 10);
+        return widget;
     }
 
     private static SwipeCars Swipe(GameObject screen, Canvas canvas)
@@ -230,15 +245,15 @@ public static class Scenes
         {
             new StageUnit { title = "Rookie Cup", description = "Three short races", CareerUnitList = new[]
             {
-                Race("rookie1", 2, 5000, 1, cheap, CarID.Cadillac, CarID.BTR90),
-                Race("rookie2", 2, 8000, 2, cheap, CarID.Hermes, CarID.Cadillac, CarID.BTR90),
-                Race("rookie3", 3, 12000, 3, cheap, CarID.BTR90, CarID.BTR90, CarID.Cadillac, CarID.Hermes),
+                Race("rookie1", TrackID.Track5, 2, 5000, 1, cheap, CarID.Cadillac, CarID.BTR90),
+                Race("rookie2", TrackID.Track5, 2, 8000, 2, cheap, CarID.Hermes, CarID.Cadillac, CarID.BTR90),
+                Race("rookie3", TrackID.Track5, 3, 12000, 3, cheap, CarID.BTR90, CarID.BTR90, CarID.Cadillac, CarID.Hermes),
             } },
             new StageUnit { title = "Armour League", description = "Heavy cars, longer races", CareerUnitList = new[]
             {
-                Race("armour1", 3, 20000, 2, all, CarID.BTR90, CarID.BTR90),
-                Race("armour2", 3, 30000, 4, all, CarID.BTR90, CarID.Hermes, CarID.Cadillac),
-                Race("armour3", 4, 50000, 5, all, CarID.BTR90, CarID.BTR90, CarID.BTR90, CarID.Cadillac, CarID.Hermes),
+                Race("armour1", TrackID.TrackTRN1, 3, 20000, 2, all, CarID.BTR90, CarID.BTR90),
+                Race("armour2", TrackID.TrackTRN1, 3, 30000, 4, all, CarID.BTR90, CarID.Hermes, CarID.Cadillac),
+                Race("armour3", TrackID.TrackTRN1, 4, 50000, 5, all, CarID.BTR90, CarID.BTR90, CarID.BTR90, CarID.Cadillac, CarID.Hermes),
             } },
         };
         Root("LocalStore").AddComponent<LocalStore>();
@@ -300,6 +315,11 @@ public static class Scenes
         Press("NextCar", carObject.transform, () => carSetup.MoveToNextCar(true));
         Press("PrevCar", carObject.transform, () => carSetup.MoveToNextCar(false));
         Press("Go", carObject.transform, carSetup.MoveToNextScreen);
+        Press("CarBack", carObject.transform, carSetup.MoveToPreviousScreen);
+        carSetup.ArmorProperty = Property("Armor", carObject.transform);
+        carSetup.SpeedProperty = Property("Speed", carObject.transform);
+        carSetup.AccelerationProperty = Property("Acceleration", carObject.transform);
+        carSetup.DestructionPowerProperty = Property("Power", carObject.transform);
         Swipe(carObject, canvas);
 
         GameObject trackObject = Make("TrackSetupScreen", canvas.transform, true);
@@ -317,6 +337,12 @@ public static class Scenes
         StoreScreen store = storeObject.AddComponent<StoreScreen>();
         store.Balance = Label("StoreBalance", storeObject.transform);
         Press("StoreBack", storeObject.transform, () => manager.ShowScreen(manager.mainMenuScreen));
+        foreach (PurchasableVirtualItem item in new PurchasableVirtualItem[] { GameStoreAssets.SMALL_DOLLARS_PACK,
+            GameStoreAssets.AVERAGE_DOLLARS_PACK, GameStoreAssets.BIG_DOLLARS_PACK, GameStoreAssets.HUGE_DOLLARS_PACK, GameStoreAssets.NO_ADS_LTVG })
+        {
+            string price = ((PurchaseWithMarket)item.PurchaseType).Price.ToString("0.00", CultureInfo.InvariantCulture);
+            Press(item.ItemId, storeObject.transform, () => store.OnBuyButtonClick(item.ItemId)).gameObject.AddComponent<Text>().text = item.Name + " " + price + "$";
+        }
 
         Press("Career", menuObject.transform, () => manager.ShowScreen(stage));
         Press("QuickRace", menuObject.transform, () => manager.ShowScreen(track));
@@ -330,42 +356,15 @@ public static class Scenes
         GameObject cameraObject = Root("Main Camera");
         cameraObject.tag = "MainCamera";
         cameraObject.transform.localPosition = new Vector3(0, 6, -25);
-        Root("GameController").AddComponent<GameController>().mainCamera = cameraObject.AddComponent<Camera>();
+        GameController controller = Root("GameController").AddComponent<GameController>();
+        controller.mainCamera = cameraObject.AddComponent<Camera>();
+        controller.Tracks = new[] { Track("Track5", Vector3.zero, 50), Track("TrackTRN1", new Vector3(200, 0, 100), 80) };
         GameInputController input = Root("GameInputController").AddComponent<GameInputController>();
         GameObject arrows = Root("ArrowControl");
         arrows.tag = "ArrowControl";
         arrows.AddComponent<ArrowsControl>();
         arrows.AddComponent<GyroscopeSteeringControl>();
         arrows.AddComponent<AutoAccelArrowsSteering>();
-
-        TrackScript track = Root("Track").AddComponent<TrackScript>();
-        track.StartPoint = At("StartPoint", track.transform, Vector3.zero, Quaternion.identity);
-        for (int group = 0; group < 2; group++)
-        {
-            Transform slots = At("Group" + group, track.StartPoint, new Vector3(0, 0, -6 - 6 * group), Quaternion.identity);
-            for (int slot = 0; slot < 3; slot++)
-            {
-                At("Slot" + slot, slots, new Vector3(-3 + 3 * slot, 0, 0), Quaternion.identity);
-            }
-        }
-        track.MainLight = Root("Light").AddComponent<Light>();
-        track.SkyBoxes = new[]
-        {
-            new TrackScript.SkyBoxInfo { skyBox = new Material { name = "Day" }, lightIntensity = 1.2f, lightColor = Color.white },
-            new TrackScript.SkyBoxInfo { skyBox = new Material { name = "Dusk" }, lightIntensity = 0.6f, lightColor = Color.red },
-        };
-
-        // A closed loop: a circle of radius 50 driven clockwise from the start line at the origin.
-        var way = new WaypointsContainer.Way();
-        Transform waypoints = Root("Waypoints").transform;
-        for (int i = 0; i < 12; i++)
-        {
-            float angle = i * 30 * Mathf.Deg2Rad;
-            var position = new Vector3(50 - 50 * Mathf.Cos(angle), 0, 50 * Mathf.Sin(angle));
-            var along = new Vector3(Mathf.Sin(angle), 0, Mathf.Cos(angle));
-            way.WayPoints.Add(At("Waypoint" + i, waypoints, position, Quaternion.LookRotation(along)));
-        }
-        waypoints.gameObject.AddComponent<WaypointsContainer>().Ways = new[] { way };
 
         AudioContainer audio = Root("AudioContainer").AddComponent<AudioContainer>();
         foreach (CarSoundFamily family in System.Enum.GetValues(typeof(CarSoundFamily)))
@@ -410,6 +409,7 @@ public static class Scenes
 
         window.PausePanel = Panel("PausePanel", windowTransform, false);
         PauseWindow pause = window.PausePanel.gameObject.AddComponent<PauseWindow>();
+        Label("Paused", window.PausePanel, "Paused");
         Press("Resume", window.PausePanel, pause.OnResume);
         Press("Restart", window.PausePanel, pause.OnRestart);
         Press("PauseMenu", window.PausePanel, pause.OnLoadMenu);
@@ -436,6 +436,42 @@ public static class Scenes
         radar.selfCarPointTexture = new Texture2D { name = "Self" };
         radar.destroyedCarPointTexture = new Texture2D { name = "Destroyed" };
         Activate();
+    }
+
+    // A track, inactive until GameController picks it: its start grid at origin, a light, two skies,
+    // and a closed loop of waypoints, a circle of this radius driven clockwise from the start line.
+    private static GameObject Track(string name, Vector3 origin, float radius)
+    {
+        GameObject trackObject = Make(name);
+        trackObject.transform.localPosition = origin;
+        TrackScript track = trackObject.AddComponent<TrackScript>();
+        track.StartPoint = At("StartPoint", trackObject.transform, Vector3.zero, Quaternion.identity);
+        for (int group = 0; group < 2; group++)
+        {
+            Transform slots = At("Group" + group, track.StartPoint, new Vector3(0, 0, -6 - 6 * group), Quaternion.identity);
+            for (int slot = 0; slot < 3; slot++)
+            {
+                At("Slot" + slot, slots, new Vector3(-3 + 3 * slot, 0, 0), Quaternion.identity);
+            }
+        }
+        track.MainLight = Make("Light", trackObject.transform).AddComponent<Light>();
+        track.SkyBoxes = new[]
+        {
+            new TrackScript.SkyBoxInfo { skyBox = new Material { name = "Day" }, lightIntensity = 1.2f, lightColor = Color.white },
+            new TrackScript.SkyBoxInfo { skyBox = new Material { name = "Dusk" }, lightIntensity = 0.6f, lightColor = Color.red },
+        };
+
+        var way = new WaypointsContainer.Way();
+        Transform waypoints = Make("Waypoints", trackObject.transform).transform;
+        for (int i = 0; i < 12; i++)
+        {
+            float angle = i * 30 * Mathf.Deg2Rad;
+            var position = new Vector3(radius - radius * Mathf.Cos(angle), 0, radius * Mathf.Sin(angle));
+            var along = new Vector3(Mathf.Sin(angle), 0, Mathf.Cos(angle));
+            way.WayPoints.Add(At("Waypoint" + i, waypoints, position, Quaternion.LookRotation(along)));
+        }
+        waypoints.gameObject.AddComponent<WaypointsContainer>().Ways = new[] { way };
+        return trackObject;
     }
 
     private static RectTransform Panel(string name, Transform parent, bool active)

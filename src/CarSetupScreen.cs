@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Soomla.Store;
@@ -14,6 +15,10 @@ public class CarSetupScreen : BaseScreen {
 	public Text Balance;
 	public Text Price;
 	public GameObject BuyButton;
+	public CarPropertieWidget ArmorProperty;
+	public CarPropertieWidget SpeedProperty;
+	public CarPropertieWidget AccelerationProperty;
+	public CarPropertieWidget DestructionPowerProperty;
 
 	private List<string> allowedCars = new List<string>();
 	private int currentCarIndex;
@@ -56,7 +61,23 @@ public class CarSetupScreen : BaseScreen {
 	void ShowCurrentCar()
 	{
 		CarName.text = CarsDataModel.instance.CarModelsInfoDic[allowedCars[currentCarIndex]].carName;
+		ShowProperty(ArmorProperty, info => info.armor);
+		ShowProperty(SpeedProperty, info => info.maxSpeed * StorageController.CarSpeedCoeff);
+		ShowProperty(AccelerationProperty, info => info.acceleration);
+		ShowProperty(DestructionPowerProperty, info => info.destructionPower);
 		UpdateStoreRelatedUI();
+	}
+
+	/// <summary>
+	/// Shows the shown car's value, and a line as long as the background in proportion to the
+	/// largest value among all cars.
+	/// </summary>
+	void ShowProperty(CarPropertieWidget widget, System.Func<CarInfo, float> property)
+	{
+		float value = property(CarsDataModel.instance.CarModelsInfoDic[allowedCars[currentCarIndex]]);
+		float largest = CarsDataModel.instance.CarModelsInfoDic.Values.Max(property);
+		widget.Value.text = value.ToString("0.#");
+		widget.CurrentProgressLine.sizeDelta = new Vector2(widget.BackgroungLine.sizeDelta.x * value / largest, widget.CurrentProgressLine.sizeDelta.y);
 	}
 
 	/// <summary>
@@ -102,5 +123,16 @@ public class CarSetupScreen : BaseScreen {
 			return;
 		CarsDataModel.instance.GameConfigData.selectedCarID = carID;
 		Application.LoadLevel("GameScene");
+	}
+
+	/// <summary>
+	/// Back to the career screen for a career race, else to the track setup screen.
+	/// </summary>
+	public override void MoveToPreviousScreen()
+	{
+		if (CarsDataModel.instance.GameConfigData.isCareerMode)
+			ScreenManager.instance.ShowScreen(ScreenManager.instance.careerScreen);
+		else
+			ScreenManager.instance.ShowScreen(TrackSetupScreen.instance);
 	}
 }

@@ -13,6 +13,8 @@ public class GameController : MonoBehaviour
     public static GameConfigData gameConfigData;
 
     public Camera mainCamera;
+    // One track per TrackID value, in the enum's order, each inactive in the scene.
+    public GameObject[] Tracks;
 
     [HideInInspector]
     public GameState gameState = GameState.Race;
@@ -31,6 +33,8 @@ public class GameController : MonoBehaviour
     {
         instance = this;
         gameConfigData = CarsDataModel.instance.GameConfigData;
+        // The chosen track's TrackScript and WaypointsContainer wake up as the race's.
+        Tracks[(int)gameConfigData.trackID].SetActive(true);
     }
 
     IEnumerator Start()

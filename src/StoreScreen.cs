@@ -1,8 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Soomla.Store;
 
 /// <summary>
-/// Shows the player's dollar balance.
+/// Shows the player's dollar balance and sells the dollar packs and the no-ads good.
 /// </summary>
 public class StoreScreen : BaseScreen {
 	public static StoreScreen instance;
@@ -27,5 +28,13 @@ public class StoreScreen : BaseScreen {
 	public void UpdateAfterIAP()
 	{
 		Balance.text = LocalStore.instance.currencyBalance+"$";
+	}
+
+	/// <summary>
+	/// A scene's button passes the item ID of its pack or good.
+	/// </summary>
+	public void OnBuyButtonClick(string itemId)
+	{
+		StoreInventory.BuyItem(itemId);
 	}
 }

@@ -27,6 +27,11 @@ public class MenuTests
         return Host.Objects.Any(go => go.name == name && go.activeInHierarchy);
     }
 
+    private static float Line(string property)
+    {
+        return ((RectTransform)Game.Find(property + "Line").transform).sizeDelta.x;
+    }
+
     private static int Dollars => StoreInventory.GetItemBalance(GameStoreAssets.DOLLAR_CURRENCY_ITEM_ID);
 
     [Fact]
@@ -47,9 +52,23 @@ public class MenuTests
         Assert.Equal("30000$", Game.Text("Balance"));
         Assert.True(Active("Buy"));
 
+        Press("CarBack");
+        Press("TrackBack");
+        Press("Store");
+        Press("small_dollars_pack");
+        Assert.Equal((30000, 0), (Dollars, StoreInventory.GetItemBalance(GameStoreAssets.NO_ADS_LIFETIME_PRODUCT_ID)));
         Assert.False(store.isAdsDisabled);
-        StoreEvents.OnMarketPurchase(GameStoreAssets.NO_ADS_LTVG, "", new Dictionary<string, string>());
-        Assert.Equal(1, StoreInventory.GetItemBalance(GameStoreAssets.NO_ADS_LIFETIME_PRODUCT_ID));
+        Market.Pays = true;
+        try
+        {
+            Press("small_dollars_pack");
+        }
+        finally
+        {
+            Market.Pays = false;
+        }
+        Assert.Equal((80000, 1), (Dollars, StoreInventory.GetItemBalance(GameStoreAssets.NO_ADS_LIFETIME_PRODUCT_ID)));
+        Assert.Equal("80000$", Game.Text("StoreBalance"));
         Assert.True(store.isAdsDisabled);
     }
 
@@ -132,6 +151,8 @@ public class MenuTests
         Press("NextCar");
         Press("NextCar");
         Assert.Equal("Cadillac", Game.Text("CarName"));
+        Press("CarBack");
+        Assert.True(Active("CareerScreen"));
     }
 
     [Fact]
@@ -160,6 +181,8 @@ public class MenuTests
         Assert.Equal(("Harbour", "Docks and cranes at night"), (Game.Text("TrackTitle"), Game.Text("TrackDescription")));
         Press("ChooseTrack");
         Assert.Equal(("Hermes", "30000$", "40000$"), (Game.Text("CarName"), Game.Text("Price"), Game.Text("Balance")));
+        Assert.Equal(new[] { "50", "54", "7.5", "40" }, new[] { "ArmorValue", "SpeedValue", "AccelerationValue", "PowerValue" }.Select(Game.Text));
+        Assert.Equal(200 * 50 / 120f, Line("Armor"), 3);
         Press("Go");
         Assert.Equal("MainMenu", Application.loadedLevelName);
 
@@ -167,6 +190,7 @@ public class MenuTests
         Press("NextCar");
         Press("NextCar");
         Assert.Equal(("BTR-90", "90000$"), (Game.Text("CarName"), Game.Text("Price")));
+        Assert.Equal(("39.6", 200f), (Game.Text("SpeedValue"), Line("Armor")));
         Assert.False(Active("Buy"));
         CarSetupScreen.instance.OnBuyButtonClick();
         Assert.Equal((40000, 0), (Dollars, StoreInventory.GetItemBalance("BTR90")));

@@ -40,6 +40,7 @@ public class RaceTests
         Assert.Equal(1f, Alpha("TopInfoPanel"));
         Assert.Equal(1f, Alpha("CarControlsPanel"));
         Assert.Equal(0f, Alpha("Countdown"));
+        Assert.DoesNotContain("Counter", Program.Show());
     }
 
     [Fact]
@@ -179,7 +180,7 @@ public class RaceTests
     [Fact]
     public void ShootingFiresOnceASecondWithRecoilAndBulletsDamage()
     {
-        CarController car = Game.Race("BTR90", 2, "BTR90");
+        CarController car = Game.Race("Cadillac", 2, "BTR90"); // the cheapest car with a gun
         CarController bot = GameController.instance.otherCars[1];
         Host.RunSeconds(1);
         Host.PressKey(KeyCode.B);
@@ -212,6 +213,7 @@ public class RaceTests
         Host.RunSeconds(1);
         Assert.Equal(lapTime, car.raceInfo.currentLapTime);
         Assert.Equal(1f, Alpha("PausePanel"));
+        Assert.EndsWith("buttons: Pause Resume Restart PauseMenu\n", Program.Show());
         Assert.Equal(0.4f, Alpha("TopInfoPanel"), 3);
 
         Click("Resume");
@@ -231,7 +233,7 @@ public class RaceTests
         Host.PressKey(KeyCode.Escape);
         Host.RunFrames(2);
         Click("PauseMenu");
-        Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.Equal("scene MainMenu\n  Title: Main menu\nbuttons: Career QuickRace Store\n", Program.Show());
     }
 
     [Fact]
@@ -275,6 +277,14 @@ public class RaceTests
         TrackScript.SkyBoxInfo sky = Assert.Single(track.SkyBoxes, s => s.skyBox == RenderSettings.skybox);
         Assert.Equal(sky.lightIntensity, track.MainLight.intensity);
         Assert.Equal(sky.lightColor, track.MainLight.color);
+
+        CarsDataModel.instance.GameConfigData.trackID = TrackID.TrackTRN1;
+        CarController car = Restart();
+        Assert.Equal("TrackTRN1", TrackScript.instance.name);
+        Near(new Vector3(197, 0, 94), car.transform.position);
+        Program.Drive(13);
+        Assert.Equal(2, car.raceInfo.currentLap);
+        Near(new Vector3(200, 0, 101), car.transform.position); // past TrackTRN1's start line
     }
 
     [Fact]

@@ -2,7 +2,8 @@
 // scripts call. This file: the store's events, as public static delegate fields, so that code
 // can add handlers with += and a test can raise any of them. Each starts as an empty delegate,
 // so raising one with no handler is safe. This stand-in raises OnSoomlaStoreInitialized,
-// OnCurrencyBalanceChanged and OnGoodBalanceChanged; the others are raised only by a caller.
+// OnCurrencyBalanceChanged, OnGoodBalanceChanged and, in Market, the three OnMarketPurchase
+// events; the others are raised only by a caller.
 using System;
 using System.Collections.Generic;
 

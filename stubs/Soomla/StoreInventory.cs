@@ -1,6 +1,6 @@
 // A plain stand-in of the Soomla store plug-in, written for this project: only what the game's
 // scripts call. This file: the catalogue (SoomlaStore) and the balances (StoreInventory), both
-// kept in memory only; nothing is saved between runs and there is no market or billing.
+// kept in memory only; nothing is saved between runs. Real-money purchases go to Market.
 using System;
 using System.Collections.Generic;
 
@@ -69,10 +69,10 @@ namespace Soomla.Store
 
 		/// <summary>
 		/// Buys one unit of an item priced with PurchaseWithVirtualItem: debits its price from the
-		/// currency, then gives the item. Throws
+		/// currency, then gives the item. An item paid with real money goes to the Market. Throws
 		/// KeyNotFoundException for an unknown ID, and InvalidOperationException, changing
-		/// nothing, when the item is paid with real money, is a lifetime good already owned, or
-		/// the currency balance is short of the price.
+		/// nothing, when the item is a lifetime good already owned, or the currency balance is
+		/// short of the price.
 		/// </summary>
 		public static void BuyItem(string itemId)
 		{
@@ -81,7 +81,10 @@ namespace Soomla.Store
 				throw new InvalidOperationException("Soomla stand-in: item '" + itemId + "' cannot be bought");
 			PurchaseWithVirtualItem price = item.PurchaseType as PurchaseWithVirtualItem;
 			if (price == null)
-				throw new InvalidOperationException("Soomla stand-in: item '" + itemId + "' is paid with real money, and there is no market");
+			{
+				Market.Purchase(item);
+				return;
+			}
 			if (item is LifetimeVG && SoomlaStore.Balances[itemId] >= 1)
 				throw new InvalidOperationException("Soomla stand-in: lifetime good '" + itemId + "' is already owned");
 			VirtualItem currency = SoomlaStore.GetItem(price.TargetItemId);

@@ -34,7 +34,7 @@ namespace Soomla.Store
 	}
 
 	/// <summary>
-	/// Paid with real money. Data only: there is no market in this stand-in.
+	/// Paid with real money, through Market, which answers unpaid.
 	/// </summary>
 	public class PurchaseWithMarket : PurchaseType
 	{
