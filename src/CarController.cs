@@ -345,18 +345,20 @@ public class CarController : MonoBehaviour
         }
 
         currentMotorTorque = 0f;
-        // With no throttle a light brake of 10% of maxBrake holds the car. Motor torque left from
-        // the previous step is not cleared here.
+        // With no throttle a light brake of 10% of maxBrake holds the car, and the motor torque of
+        // the previous step is cleared.
         if (accel == 0f)
         {
             foreach (Wheel c in FrontWheels)
             {
                 // Example: the default maxBrake of 350 gives a holding brake of 35.
                 c.collider.brakeTorque = maxBrake * 0.1f;
+                c.collider.motorTorque = 0f;
             }
             foreach (Wheel c in BackWheels)
             {
                 c.collider.brakeTorque = maxBrake * 0.1f;
+                c.collider.motorTorque = 0f;
             }
             currentMotorTorque = 0f;
         }
@@ -451,7 +453,7 @@ public class CarController : MonoBehaviour
         }
         if (carPartsState[neighbor2] == 0)
         {
-            SetMeshDeform(neighbor1, 1);
+            SetMeshDeform(neighbor2, 1);
         }
     }
 
@@ -495,18 +497,13 @@ public class CarController : MonoBehaviour
         // contacts is never empty inside OnCollisionEnter, so this division has a nonzero count.
         contactPoint /= collision.contacts.Length;
 
-        // Vector3.Angle only returns 0 to 180 from the car's right axis. For the player car,
-        // contacts behind the car are mirrored to 180 to 360, and HandleContact picks a body part
-        // by these sectors. For other cars the angle stays at or below 180, so the sectors past
-        // 180 are never chosen.
+        // Vector3.Angle only returns 0 to 180 from the car's right axis. Contacts behind the car
+        // are mirrored to 180 to 360, and HandleContact picks a body part by these sectors.
         float angle = Vector3.Angle(transform.right, contactPoint - transform.position);
         // Moving clockwise [90, 360]
-        if (isMySelf)
+        if (transform.InverseTransformPoint(contactPoint).z < 0)
         {
-            if (transform.InverseTransformPoint(contactPoint).z < 0)
-            {
-                angle = 360 - angle;
-            }
+            angle = 360 - angle;
         }
 
         int collitionSoundIndex = 0;
@@ -593,7 +590,7 @@ public class CarController : MonoBehaviour
             return armor;
         }
         // This setter repeats the SetDamage rules but does not notify GameController or play the
-        // explosion. ApplyDamage goes through this path.
+        // explosion.
         set
         {
             armor = value;
@@ -763,7 +760,7 @@ public class CarController : MonoBehaviour
 
     public void ApplyDamage(int dmg)
     {
-        Armor -= dmg;
+        SetDamage(dmg);
     }
 
     public class RaceInfo
@@ -783,16 +780,16 @@ public class CarController : MonoBehaviour
                 if (lapTimes == null)
                 {
                     // The array is created on the first forward crossing. Until then BestLapTime
-                    // has no array to sort.
+                    // returns 0.
                     lapTimes = new float[GameController.gameConfigData.CircuitsCountInRace];
                 }
 
                 currentLap++;
 
-                // The time of lap N is stored when lap N+1 starts, so the index is currentLap - 2.
-                // The zero check keeps a lap that is driven again after a backward crossing from
-                // overwriting its first recorded time.
-                if (currentLap > 1 && currentLap <= GameController.gameConfigData.CircuitsCountInRace && lapTimes[currentLap - 2] == 0)
+                // The time of lap N is stored when lap N+1 starts, or at the finish for the last lap,
+                // so the index is currentLap - 2. The zero check keeps a lap that is driven again
+                // after a backward crossing from overwriting its first recorded time.
+                if (currentLap > 1 && currentLap <= GameController.gameConfigData.CircuitsCountInRace + 1 && lapTimes[currentLap - 2] == 0)
                 {
                     lapTimes[currentLap - 2] = currentLapTime;
                     currentLapTime = 0;
@@ -824,11 +821,16 @@ public class CarController : MonoBehaviour
         {
             get
             {
-                // This sorts lapTimes in place, so the lap order is lost after the first read.
-                // Unrecorded laps stay 0 and sort first.
-                Array.Sort<float>(lapTimes);
+                // The fastest recorded lap, or 0 before any is recorded. Unrecorded laps hold 0 and
+                // are left out; sorting a copy keeps lapTimes in lap order.
+                if (lapTimes == null)
+                {
+                    return 0;
+                }
+                float[] recordedTimes = Array.FindAll(lapTimes, time => time > 0);
+                Array.Sort<float>(recordedTimes);
 
-                return lapTimes[0];
+                return recordedTimes.Length > 0 ? recordedTimes[0] : 0;
             }
         }
     }

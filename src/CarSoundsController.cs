@@ -69,17 +69,18 @@ public class CarSoundsController : MonoBehaviour {
 
 	void CheckState() {
 
+		bool tilted = Vector3.Angle(car.transform.up, Vector3.up) > 20;
 
 		// Sideways motion above 25% of velocity at more than 10 units/s while grounded starts the
-		// drift sound.
+		// drift sound, unless the car is tilted.
 		if(Mathf.Abs(normalizedLocalVelosity.x) > 0.25f && localVelosity.sqrMagnitude > 10*10 && car.isGrounded()) {
-			if(state != State.Drift) {
+			if(state != State.Drift && !tilted) {
 				state = State.Drift;
 				OnDriftStart();
 			}
 		}
 		else if(car.currentMotorTorque > 0 && localVelosity.sqrMagnitude < 40) {
-			if(state != State.Drift) {
+			if(state != State.Drift && !tilted) {
 				state = State.Drift;
 				OnDriftStart();
 			}
@@ -92,7 +93,7 @@ public class CarSoundsController : MonoBehaviour {
 		}
 		// A tilt of more than 20 degrees from upright ends the drift even when the conditions
 		// above held.
-		if(state == State.Drift && Vector3.Angle(car.transform.up, Vector3.up) > 20) {
+		if(state == State.Drift && tilted) {
 			state = State.None;
 			OnDriftExit();
 		}

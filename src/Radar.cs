@@ -17,13 +17,14 @@ public class Radar : MonoBehaviour
 
     private float timeCounter;
     /// <summary>
-    /// Reads Screen.width when the component is created. Each point is 4% of the screen width, e.g.
-    /// 43.2 px on a 1080 px wide screen.
+    /// Set from Screen.width in Start, as Unity does not allow reading it when the component is
+    /// created. Each point is 4% of the screen width, e.g. 43.2 px on a 1080 px wide screen.
     /// </summary>
-    private Vector2 radarCarPointSize = new Vector2(Screen.width * 0.04f, Screen.width * 0.04f);
+    private Vector2 radarCarPointSize;
 
     void Start()
     {
+        radarCarPointSize = new Vector2(Screen.width * 0.04f, Screen.width * 0.04f);
         if (Device.isWeakDevice)
         {
             gameObject.SetActive(false);   

@@ -26,15 +26,14 @@ public class Speedometer : MonoBehaviour
 
         timeCounter = 0;
 
-        float sqrSpeed = GameController.instance.selfCarController.GetSqrSpeed();
+        float speed = Mathf.Sqrt(GameController.instance.selfCarController.GetSqrSpeed());
 
-        // Divides squared speed by the unsquared maxSpeed, then scales it by CarSpeedCoeff and
-        // truncates.
-        speedLabel.text = ((int) (sqrSpeed / GameController.instance.selfCarController.maxSpeed * StorageController.CarSpeedCoeff)).ToString();
+        // Scales the speed by CarSpeedCoeff and truncates.
+        speedLabel.text = ((int) (speed * StorageController.CarSpeedCoeff)).ToString();
 
-        // The needle follows the squared ratio. At half of max speed the ratio is 0.25, giving
-        // -58.75°. Full speed gives -235°.
-        speedometerArrow.rectTransform.rotation = Quaternion.Euler(0, 0, -sqrSpeed / GameController.instance.selfCarController.sqrMaxSpeed * maxAngle);
+        // The needle follows the speed's ratio to max speed. At half of max speed it gives
+        // -117.5°. Full speed gives -235°.
+        speedometerArrow.rectTransform.rotation = Quaternion.Euler(0, 0, -speed / GameController.instance.selfCarController.maxSpeed * maxAngle);
 
         System.TimeSpan t = System.TimeSpan.FromSeconds(GameController.instance.selfCarController.raceInfo.currentLapTime);
         // For example, 83.456 s shows as 01' 23" 45.

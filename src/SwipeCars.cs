@@ -91,7 +91,7 @@ public class SwipeCars : MonoBehaviour {
 				break;
 			}
 
-			if (touch.phase == TouchPhase.Ended && fingerId == touch.fingerId) 
+			if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && fingerId == touch.fingerId) 
 			{
 				fingerId = -1;
 				endPos = touch.position;

@@ -57,6 +57,7 @@ public class RaceTests
         Host.RunFrames(1);
         Assert.Equal(0f, car.currentMotorTorque);
         Assert.All(Wheels(car), w => Assert.Equal(35f, w.brakeTorque, 3));
+        Assert.All(Wheels(car), w => Assert.Equal(0f, w.motorTorque));
 
         car.CarRigidbody.velocity = new Vector3(0, 0, 30);
         GameController.instance.otherCars[1].CarRigidbody.velocity = new Vector3(20, 0, 0);
@@ -65,11 +66,12 @@ public class RaceTests
         Near(new Vector3(11 * 0.95f, 0, 0), GameController.instance.otherCars[1].CarRigidbody.velocity);
 
         car.CarRigidbody.velocity = new Vector3(0, 0, 12);
-        for (int i = 0; i < 10 && Game.Text("Speed") != "34"; i++)
+        for (int i = 0; i < 10 && Game.Text("Speed") != "43"; i++)
         {
             Host.RunFrames(1);
         }
-        Assert.Equal("34", Game.Text("Speed")); // 144 / 15 * 3.6
+        Assert.Equal("43", Game.Text("Speed")); // 12 * 3.6
+        Assert.Equal(360 - 235 * 12 / 15f, Game.Find("SpeedArrow").transform.rotation.eulerAngles.z, 3);
         car.raceInfo.currentLapTime = 83.305f;
         Host.RunFrames(8); // the next refresh, 0.16 s on
         Assert.Equal("01' 23\" 46", Game.Text("LapTime"));
@@ -200,6 +202,10 @@ public class RaceTests
         Host.RunFrames(1);
         Assert.Equal(110f, bot.armor);
         Assert.Single(Bullets());
+
+        car.ApplyDamage((int)car.armor);
+        Assert.Equal("Your car is smashed", Game.Text("Smashed"));
+        Assert.EndsWith("Explosion0", car.carAudioController.Car.clip.name);
     }
 
     [Fact]
@@ -264,6 +270,14 @@ public class RaceTests
         Host.RunFrames(1);
         Assert.False(sounds.Wheels.isPlaying);
         Assert.Equal(new[] { false, false, false, false }, Fumes(car));
+
+        sounds.Wheels.clip = null;
+        car.transform.position = new Vector3(0, 0.1f, -6);
+        car.transform.rotation = Quaternion.Euler(0, 0, 25); // tilted, both back wheels on the ground
+        car.CarRigidbody.velocity = new Vector3(8, 0, 8);
+        Host.RunFrames(2);
+        Assert.True(car.isGrounded());
+        Assert.Null(sounds.Wheels.clip); // no drift starts
     }
 
     [Fact]
@@ -312,8 +326,9 @@ public class RaceTests
     public void LapTimeStartsAgainOnANewLap()
     {
         CarController car = Game.Race();
+        Assert.Equal(0f, car.raceInfo.BestLapTime);
         Program.Drive(1);
-        Host.RunSeconds(1);
+        Host.RunSeconds(2);
         Program.Drive(12);
         Assert.Equal(2, car.raceInfo.currentLap);
         Assert.Equal(0f, car.raceInfo.currentLapTime);
@@ -322,6 +337,10 @@ public class RaceTests
         Program.Drive(1); // lap 2 again: its clock goes on
         Assert.Equal(2, car.raceInfo.currentLap);
         Assert.Equal(1.04f, car.raceInfo.currentLapTime, 3);
+        float firstLap = car.raceInfo.BestLapTime; // lap 2 is not recorded yet
+        Assert.True(firstLap > 2);
+        Program.Drive(12); // the finish records lap 2: 1.04 + 12 frames
+        Assert.Equal(1.28f, car.raceInfo.BestLapTime, 3);
     }
 
     // Game.Race returns before the cars' Start has run.
