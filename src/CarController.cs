@@ -208,7 +208,7 @@ public class CarController : MonoBehaviour
         // [ [mesh, mesh, ... , mesh], [mesh, mesh, ..., mesh], ... [] ]
         int i = 0;
         int j = 0;
-        foreach (Transform carBody in transform.Find("SmashedCarBodies").transform)
+        foreach (Transform carBody in transform.Find("SmashedCarBodies"))
         {
             j = 0;
             foreach (Transform carPart in carBody)
@@ -302,12 +302,10 @@ public class CarController : MonoBehaviour
 
     private void UpdateWheel(Wheel wheel)
     {
-        var dt = Time.fixedDeltaTime;
         WheelHit hit;
 
         var wheelBodyPosition = wheel.WheelBody.localPosition;
-        var groundHit = wheel.collider.GetGroundHit(out hit);
-        if (groundHit)
+        if (wheel.collider.GetGroundHit(out hit))
         {
             // This moves the visual wheel so its rim sits on the ground contact point, measured
             // along the car's up axis.
@@ -321,14 +319,12 @@ public class CarController : MonoBehaviour
             wheel.isGrounded = false;
         }
 
-        var steerAngle = wheel.collider.steerAngle;
-        var rpm = wheel.collider.rpm;
         wheel.WheelBody.localPosition = wheelBodyPosition;
         // rpm becomes degrees for this step: rpm * 360 / 60 is degrees per second. Example: 600
         // rpm at 0.02 s gives 72 degrees. Repeat keeps the angle in 0 to 360.
-        wheel.rotation = Mathf.Repeat(wheel.rotation + dt * rpm * 360 / 60, 360f);
+        wheel.rotation = Mathf.Repeat(wheel.rotation + Time.fixedDeltaTime * wheel.collider.rpm * 360 / 60, 360f);
 
-        wheel.WheelBody.localRotation = Quaternion.Euler(wheel.rotation, wheel.initRotationY + steerAngle, 0f);
+        wheel.WheelBody.localRotation = Quaternion.Euler(wheel.rotation, wheel.initRotationY + wheel.collider.steerAngle, 0f);
 
         if (!wheel.isGrounded && wheel.isDrifting)
         {
@@ -384,62 +380,62 @@ public class CarController : MonoBehaviour
         }
     }
 
-    private void HandleContact(Vector3 point, float angle, int damage, int damageLevelLevelIndex)
+    private void HandleContact(Vector3 point, float angle, int damage, int damageLevelIndex)
     {
         // Sectors are in degrees clockwise from the car's right side, matching the angle built in
         // OnCollisionEnter. Each bound belongs to exactly one sector.
         if (angle > 325 || angle <= 35) // FRONT
         {
-            SetMeshDeform(4, damageLevelLevelIndex);
+            SetMeshDeform(4, damageLevelIndex);
 
             // Heavy head-on, side or rear hits also deform part 8, which these four sectors share.
-            if (damageLevelLevelIndex == 1)
+            if (damageLevelIndex == 1)
             {
-                SetMeshDeform(8, damageLevelLevelIndex);
+                SetMeshDeform(8, damageLevelIndex);
             }
         }
         else if (angle > 35 && angle <= 70) // FRONT_RIGHT
         {
-            SetMeshDeform(2, damageLevelLevelIndex);
+            SetMeshDeform(2, damageLevelIndex);
         }
         else if (angle > 70 && angle <= 110) // RIGHT
         {
-            SetMeshDeform(0, damageLevelLevelIndex);
+            SetMeshDeform(0, damageLevelIndex);
 
-            if (damageLevelLevelIndex == 1)
+            if (damageLevelIndex == 1)
             {
-                SetMeshDeform(8, damageLevelLevelIndex);
+                SetMeshDeform(8, damageLevelIndex);
             }
         }
         else if (angle > 110 && angle <= 155) // BACK_RIGHT
         {
-            SetMeshDeform(1, damageLevelLevelIndex);
+            SetMeshDeform(1, damageLevelIndex);
         }
         else if (angle > 155 && angle <= 215) // BACK
         {
-            SetMeshDeform(3, damageLevelLevelIndex);
+            SetMeshDeform(3, damageLevelIndex);
 
-            if (damageLevelLevelIndex == 1)
+            if (damageLevelIndex == 1)
             {
-                SetMeshDeform(8, damageLevelLevelIndex);
+                SetMeshDeform(8, damageLevelIndex);
             }
         }
         else if (angle > 215 && angle <= 250) // BACK_LEFT
         {
-            SetMeshDeform(6, damageLevelLevelIndex);
+            SetMeshDeform(6, damageLevelIndex);
         }
         else if (angle > 250 && angle <= 290) // LEFT
         {
-            SetMeshDeform(5, damageLevelLevelIndex);
+            SetMeshDeform(5, damageLevelIndex);
 
-            if (damageLevelLevelIndex == 1)
+            if (damageLevelIndex == 1)
             {
-                SetMeshDeform(8, damageLevelLevelIndex);
+                SetMeshDeform(8, damageLevelIndex);
             }
         }
         else if (angle > 290 && angle <= 325) // FRONT_LEFT
         {
-            SetMeshDeform(7, damageLevelLevelIndex);
+            SetMeshDeform(7, damageLevelIndex);
         }
 
         SetDamage(damage);
@@ -627,7 +623,7 @@ public class CarController : MonoBehaviour
     {
         // Returns damage taken as a fraction: 0 when intact, 1 when destroyed. initialArmor must
         // be nonzero.
-        return (initialArmor - armor * 1.0f) / initialArmor;
+        return (initialArmor - armor) / initialArmor;
     }
 
     private void FindPositionParam()
@@ -639,7 +635,7 @@ public class CarController : MonoBehaviour
 
         // The start value has to be larger than any squared distance on the track, so the first
         // qualifying waypoint always wins. The value 9e6 covers about 3000 units.
-        float currentWayPointDistance = (float)9e6;
+        float currentWayPointDistance = 9e6f;
         float distance;
 
         prevNearestIndex = nearestWayPointIndex;

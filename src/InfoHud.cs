@@ -53,13 +53,13 @@ public class InfoHUD : MonoBehaviour
 			}
 			updTime = 0;
 			// With armor 30 of 120, the bar is 25% wide, with red 0.75 and green 0.25.
-			var dmgPercentage = (carController.initialArmor - carController.armor * 1f) / carController.initialArmor;
+			var dmgPercentage = (carController.initialArmor - carController.armor) / carController.initialArmor;
 			var color = new Color(0,0,0,1);
 			color.r = dmgPercentage;
-			color.g = carController.armor * 1f / carController.initialArmor;
+			color.g = carController.armor / carController.initialArmor;
 			color.b = 0;
 			HPLine.color = color;
-			HPLine.rectTransform.sizeDelta = new Vector2(initWidth * carController.armor * 1f / carController.initialArmor, HPLine.rectTransform.sizeDelta.y);
+			HPLine.rectTransform.sizeDelta = new Vector2(initWidth * carController.armor / carController.initialArmor, HPLine.rectTransform.sizeDelta.y);
 
 			currentLap.text = carController.raceInfo.currentPositionInRace.ToString();
 
