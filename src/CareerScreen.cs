@@ -116,7 +116,6 @@ public class CareerScreen : BaseScreen {
 			()=>
 			{
 				OnCareerButtonClick(param);
-				return;
 			}
 		);
 	}
@@ -208,11 +207,11 @@ public class CareerScreen : BaseScreen {
 		}
 
 		// Car setup is restricted to the race's allowed cars.
-		string[] s = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfAllowedCars, delegate(CarID value) { return value.ToString();});
-		CarSetupScreen.instance.SetAllowedCars (new List<string>(s));
+		string[] allowedCarIDs = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfAllowedCars, delegate(CarID value) { return value.ToString();});
+		CarSetupScreen.instance.SetAllowedCars (new List<string>(allowedCarIDs));
 
-		string[] ss = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfOtherCars, delegate(CarID value) { return value.ToString();});
-		CarsDataModel.instance.GameConfigData.otherCarsIDs = ss;
+		string[] otherCarIDs = Array.ConvertAll<CarID, string>(currentCareerUnit.ListOfOtherCars, delegate(CarID value) { return value.ToString();});
+		CarsDataModel.instance.GameConfigData.otherCarsIDs = otherCarIDs;
 		CarsDataModel.instance.GameConfigData.isCareerMode = true;
 		CarsDataModel.instance.GameConfigData.careerID = currentCareerUnit.ID;
 		CarsDataModel.instance.GameConfigData.CircuitsCountInRace = currentCareerUnit.circlesCount;

@@ -30,7 +30,6 @@ public class CarsDataModel : MonoBehaviour {
 	
 
 	private void initializeData(){
-		var arrayIndex = 0;
 		// Every prefab needs a CarController, and carIDs must be unique, because Dictionary.Add
 		// throws on a duplicate key.
 		foreach (var carPrefab in carPrefabs) {
@@ -47,7 +46,6 @@ public class CarsDataModel : MonoBehaviour {
 			newInfo.maxMotorTorque = controller.maxMotorTorque;
 			newInfo.upgradePrice = controller.upgradePrice;
 			CarModelsInfoDic.Add (controller.carID, newInfo);
-			arrayIndex++;
 		}
 	}
 
@@ -58,16 +56,15 @@ public class CarsDataModel : MonoBehaviour {
 	{
 		var allIDs = new string[CarModelsInfoDic.Keys.Count];
 		CarModelsInfoDic.Keys.CopyTo (allIDs,0);
-		var allCarIDs = new List<string> (allIDs);
-		return allCarIDs;
+		return new List<string> (allIDs);
 	}
 
 	/// <summary>
 	/// Frees every bot so all of them can be handed out again.
 	/// </summary>
 	public void ResetBotNames() {
-		foreach (var infa in BotsInfo) {
-			infa.isBusy = false;
+		foreach (var botInfo in BotsInfo) {
+			botInfo.isBusy = false;
 		}
 	}
 
@@ -77,15 +74,15 @@ public class CarsDataModel : MonoBehaviour {
 	/// </summary>
 	public BotInfo GetFreeBotInfo(){
 		var randomIndex = UnityEngine.Random.Range(0, BotsInfo.Length);
-		var freeBotName = BotsInfo[randomIndex];
-		if (!freeBotName.isBusy) {
-			freeBotName.isBusy = true;
-			return freeBotName;
+		var randomBotInfo = BotsInfo[randomIndex];
+		if (!randomBotInfo.isBusy) {
+			randomBotInfo.isBusy = true;
+			return randomBotInfo;
 		} else {
-			foreach (var infa in BotsInfo) {
-				if (!infa.isBusy) {
-					infa.isBusy = true;
-					return infa;
+			foreach (var botInfo in BotsInfo) {
+				if (!botInfo.isBusy) {
+					botInfo.isBusy = true;
+					return botInfo;
 				}
 			}
 		}

@@ -18,7 +18,7 @@ public class LocalStore : MonoBehaviour {
 			SoomlaStore.Initialize (new GameStoreAssets());
 			// The handler subscribes to StoreEvents in its constructor, and those delegates keep
 			// it alive.
-			SoomlaStoreEventHandler som=new SoomlaStoreEventHandler();
+			new SoomlaStoreEventHandler();
 
 			UpdateBalances();
 
@@ -62,8 +62,8 @@ public class LocalStore : MonoBehaviour {
 		return StoreInventory.GetItemBalance(
 			GameStoreAssets.DOLLAR_CURRENCY.ItemId) >= GameStoreAssets.GoodPrices[ID];
 	}
-	public void GiveMoney(int v){
-		StoreInventory.GiveItem(GameStoreAssets.DOLLAR_CURRENCY_ITEM_ID,v);
+	public void GiveMoney(int amount){
+		StoreInventory.GiveItem(GameStoreAssets.DOLLAR_CURRENCY_ITEM_ID,amount);
 	}
 
 
